@@ -9,7 +9,7 @@ namespace GalraBex.Core.ColumnOperations
         private readonly string _pscQuestionNo;
         private readonly object _defaultValue;
 
-        public QuestionNoForPscColumnOperation(string sourceColumn, string pscQuestionNo,object defaultValue)
+        public QuestionNoForPscColumnOperation(string sourceColumn, string pscQuestionNo,object defaultValue = null)
         {
             _sourceColumn = sourceColumn;
             _pscQuestionNo = pscQuestionNo;

@@ -8,6 +8,9 @@ namespace GalraBex.Core.Interfaces
     /// </summary>
     public interface IDataAccess
     {
+        /// <summary>
+        /// Returns the named view as a DataTable.
+        /// </summary>
         DataTable GetView(string name);
     }
 }
