@@ -14,10 +14,12 @@ namespace Example
             var rest = args.Skip(1).ToArray();
             switch (args.FirstOrDefault())
             {
+                case "reporting":
+                    return ReportingExample.Run();
                 case "talnetro":
                     return TalnetroExample.Run(rest);
             }
-            Console.WriteLine("usage: Example.exe talnetro ARGS");
+            Console.WriteLine("usage: Example.exe reporting|talnetro ARGS");
             return 1;
         }
     }

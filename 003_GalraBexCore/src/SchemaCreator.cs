@@ -139,6 +139,8 @@ namespace GalraBex.Core
             returnTable.Columns.Add("company_name", typeof(string));
             returnTable.Columns.Add("isArchived", typeof(bool));
             returnTable.Columns.Add("HasArchive", typeof(bool));
+            returnTable.Columns.Add("ExternalReport", typeof(bool));
+            returnTable.Columns.Add("ThirdPartyReport", typeof(bool));
 
             return returnTable;
         }
@@ -208,6 +210,9 @@ namespace GalraBex.Core
             // Rows with IsVisibleInReporting false are dropped before the reporting table is
             // built; null counts as visible.
             returnTable.Columns.Add("IsVisibleInReporting", typeof(bool));
+            returnTable.Columns.Add("direct_causes_text", typeof(string));
+            returnTable.Columns.Add("direct_causes_ids", typeof(string));
+            returnTable.Columns.Add("IsmCategoryName", typeof(string));
             return returnTable;
         }
 
