@@ -14,12 +14,14 @@ namespace Example
             var rest = args.Skip(1).ToArray();
             switch (args.FirstOrDefault())
             {
+                case "archive":
+                    return ArchiveExample.Run();
                 case "reporting":
                     return ReportingExample.Run();
                 case "talnetro":
                     return TalnetroExample.Run(rest);
             }
-            Console.WriteLine("usage: Example.exe reporting|talnetro ARGS");
+            Console.WriteLine("usage: Example.exe archive|reporting|talnetro ARGS");
             return 1;
         }
     }

@@ -17,7 +17,10 @@ namespace Stubs
         public InMemoryDatabase()
         {
             // Each procedure takes the row of its parameter table and returns null when it fails.
-            _procedures = new Dictionary<string, Func<DataRow, long?>>();
+            _procedures = new Dictionary<string, Func<DataRow, long?>>
+            {
+                { "prz_update_inspection_archive", UpdateInspectionArchive }
+            };
         }
 
         /// <summary>
@@ -74,6 +77,19 @@ namespace Stubs
                 }
             }
             return true;
+        }
+
+        /// <summary>
+        /// Marks the report Inspection_ID as archived.
+        /// </summary>
+        private long? UpdateInspectionArchive(DataRow parameters)
+        {
+            var id = (long)parameters["Inspection_ID"];
+            var reports = Views.Tables["vw_reports"].Select("REPORT_ID = " + id);
+            if (reports.Length == 0)
+                return null;
+            reports[0]["isArchived"] = true;
+            return id;
         }
 
         /// <summary>
