@@ -18,10 +18,12 @@ namespace Example
                     return ArchiveExample.Run();
                 case "reporting":
                     return ReportingExample.Run();
+                case "tasks":
+                    return TasksExample.Run(rest);
                 case "talnetro":
                     return TalnetroExample.Run(rest);
             }
-            Console.WriteLine("usage: Example.exe archive|reporting|talnetro ARGS");
+            Console.WriteLine("usage: Example.exe archive|reporting|tasks|talnetro ARGS");
             return 1;
         }
     }

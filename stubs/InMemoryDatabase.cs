@@ -19,7 +19,10 @@ namespace Stubs
             // Each procedure takes the row of its parameter table and returns null when it fails.
             _procedures = new Dictionary<string, Func<DataRow, long?>>
             {
-                { "prz_update_inspection_archive", UpdateInspectionArchive }
+                { "prz_update_inspection_archive", UpdateInspectionArchive },
+                { "prz_insert_task", InsertTask },
+                { "prz_update_task", UpdateTask },
+                { "prz_delete_task", DeleteTask }
             };
         }
 
@@ -90,6 +93,51 @@ namespace Stubs
                 return null;
             reports[0]["isArchived"] = true;
             return id;
+        }
+
+        /// <summary>
+        /// Adds the task to vw_tasks under the next Task_ID and returns that id.
+        /// </summary>
+        private long? InsertTask(DataRow parameters)
+        {
+            var tasks = Views.Tables["vw_tasks"];
+            var highestId = tasks.Compute("MAX(Task_ID)", "");
+            var task = tasks.NewRow();
+            task["Task_ID"] = (highestId == DBNull.Value ? 0 : (long)highestId) + 1;
+            CopyTask(parameters, task);
+            tasks.Rows.Add(task);
+            return (long)task["Task_ID"];
+        }
+
+        private long? UpdateTask(DataRow parameters)
+        {
+            var task = FindTask(parameters);
+            if (task == null)
+                return null;
+            CopyTask(parameters, task);
+            return (long)task["Task_ID"];
+        }
+
+        private long? DeleteTask(DataRow parameters)
+        {
+            var task = FindTask(parameters);
+            if (task == null)
+                return null;
+            var id = (long)task["Task_ID"];
+            task.Table.Rows.Remove(task);
+            return id;
+        }
+
+        private DataRow FindTask(DataRow parameters)
+        {
+            var tasks = Views.Tables["vw_tasks"].Select("Task_ID = " + (long)parameters["Task_ID"]);
+            return tasks.Length == 0 ? null : tasks[0];
+        }
+
+        private static void CopyTask(DataRow parameters, DataRow task)
+        {
+            foreach (var column in new[] { "ObjectReference_ID", "Description", "Responsible", "TargetDate", "IsDone" })
+                task[column] = parameters[column];
         }
 
         /// <summary>
