@@ -14,6 +14,8 @@ namespace Example
             var rest = args.Skip(1).ToArray();
             switch (args.FirstOrDefault())
             {
+                case "observations":
+                    return ObservationsExample.Run(rest);
                 case "archive":
                     return ArchiveExample.Run();
                 case "reporting":
@@ -23,7 +25,7 @@ namespace Example
                 case "talnetro":
                     return TalnetroExample.Run(rest);
             }
-            Console.WriteLine("usage: Example.exe archive|reporting|tasks|talnetro ARGS");
+            Console.WriteLine("usage: Example.exe observations|reporting|archive|tasks|talnetro ARGS");
             return 1;
         }
     }

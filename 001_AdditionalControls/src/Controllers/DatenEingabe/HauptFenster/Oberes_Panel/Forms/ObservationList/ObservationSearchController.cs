@@ -5,6 +5,7 @@ using AdditionalControls;
 using DraleRix_3D_Core.DisconnectedSystem.Entities;
 using DraleRix_3D_Core.DisconnectedSystem.Model;
 using DraleRix_3D_Core.Queries;
+using InspectionArchiveManagerLib.Model;
 
 namespace AdditionalControls.Controllers.DatenEingabe.HauptFenster.Oberes_Panel.Forms.ObservationList
 {
