@@ -97,7 +97,10 @@ namespace Example
             database.Views.Tables.AddRange(new[] { reports, observations, ships, questions, directCauses });
         }
 
-        private static DataRow AddRow(DataTable table, params object[] namesAndValues)
+        /// <summary>
+        /// Adds a row with the given column names and values.
+        /// </summary>
+        public static DataRow AddRow(DataTable table, params object[] namesAndValues)
         {
             var row = table.NewRow();
             for (var i = 0; i < namesAndValues.Length; i += 2)

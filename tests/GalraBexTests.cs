@@ -37,15 +37,6 @@ namespace Tests
                 View("vw_questions"), View("vw_direct_causes"), null, null);
         }
 
-        private static DataRow Row(DataTable table, params object[] namesAndValues)
-        {
-            var row = table.NewRow();
-            for (var i = 0; i < namesAndValues.Length; i += 2)
-                row[(string)namesAndValues[i]] = namesAndValues[i + 1];
-            table.Rows.Add(row);
-            return row;
-        }
-
         private static string[] ImportIds(DataTable table)
         {
             return table.Rows.Cast<DataRow>().Select(row => (string)row["import_id"]).ToArray();
@@ -103,7 +94,7 @@ namespace Tests
                 View("vw_questions"), View("vw_direct_causes"), repetitions, repetitions);
             var machine = new SQLMachine();
 
-            var finding = Row(observations, "REPORT_ID", 3L, "observation_id", 31L, "LRN", "9234567", "template_id", 3, "Question_no", "5.2");
+            var finding = ReportingExample.AddRow(observations, "REPORT_ID", 3L, "observation_id", 31L, "LRN", "9234567", "template_id", 3, "Question_no", "5.2");
             machine.UpdateDataTable(ref reporting, finding, operations);
             Assert.Equal(new[] { "1-11", "1-12", "2-21", "3-31" }, ImportIds(reporting));
             Assert.Equal("Bulker", reporting.Rows.Find("3-31")["SHIP_TYPE"]);
@@ -136,9 +127,9 @@ namespace Tests
             source.Columns.Add("name", typeof(string));
             source.Columns.Add("template", typeof(int));
             source.Columns.Add("question", typeof(string));
-            var found = Row(source, "id", 1L, "name", "one", "template", 7, "question", "99999");
-            var storedNull = Row(source, "id", 2L, "name", "four", "template", 8, "question", DBNull.Value);
-            var missing = Row(source, "id", 3L, "name", "one", "template", 8, "question", "4.1");
+            var found = ReportingExample.AddRow(source, "id", 1L, "name", "one", "template", 7, "question", "99999");
+            var storedNull = ReportingExample.AddRow(source, "id", 2L, "name", "four", "template", 8, "question", DBNull.Value);
+            var missing = ReportingExample.AddRow(source, "id", 3L, "name", "one", "template", 8, "question", "4.1");
 
             var plain = new ColumnOperation(lookup, "id", "name", null, "none");
             Assert.Equal("one", plain.ApplyOperation(found));
@@ -176,8 +167,8 @@ namespace Tests
             var rows = new DataTable();
             rows.Columns.Add("ids", typeof(string));
 
-            Assert.Equal("Lack of training;Equipment failure", operation.ApplyOperation(Row(rows, "ids", "3;9;1")));
-            Assert.Equal(string.Empty, operation.ApplyOperation(Row(rows, "ids", " ")));
+            Assert.Equal("Lack of training;Equipment failure", operation.ApplyOperation(ReportingExample.AddRow(rows, "ids", "3;9;1")));
+            Assert.Equal(string.Empty, operation.ApplyOperation(ReportingExample.AddRow(rows, "ids", " ")));
         }
 
         [Fact]
@@ -197,13 +188,13 @@ namespace Tests
         public void RepetitionsCountOnlyQuestionsRepeatedAcrossReports()
         {
             var observations = View("vw_all_observations");
-            Row(observations, "REPORT_ID", 2L, "observation_id", 22L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "5.2 ");
-            Row(observations, "REPORT_ID", 2L, "observation_id", 23L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "5.2");
-            Row(observations, "REPORT_ID", 3L, "observation_id", 31L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "4.1", "deletedate", 1d);
-            Row(observations, "REPORT_ID", 4L, "observation_id", 41L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "6.1", "reporting_visible", false);
-            Row(observations, "REPORT_ID", 5L, "observation_id", 51L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "6.1");
-            Row(observations, "REPORT_ID", 6L, "observation_id", 61L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "8.1");
-            Row(observations, "REPORT_ID", 6L, "observation_id", 62L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "8.1");
+            ReportingExample.AddRow(observations, "REPORT_ID", 2L, "observation_id", 22L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "5.2 ");
+            ReportingExample.AddRow(observations, "REPORT_ID", 2L, "observation_id", 23L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "5.2");
+            ReportingExample.AddRow(observations, "REPORT_ID", 3L, "observation_id", 31L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "4.1", "deletedate", 1d);
+            ReportingExample.AddRow(observations, "REPORT_ID", 4L, "observation_id", 41L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "6.1", "reporting_visible", false);
+            ReportingExample.AddRow(observations, "REPORT_ID", 5L, "observation_id", 51L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "6.1");
+            ReportingExample.AddRow(observations, "REPORT_ID", 6L, "observation_id", 61L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "8.1");
+            ReportingExample.AddRow(observations, "REPORT_ID", 6L, "observation_id", 62L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "8.1");
             Dictionary<string, int> repetitions, reportRepetitions;
 
             new CounterAndRepetitionHelper(new ObjectUtility()).CreateRepetitionCounterDictionary(observations, out repetitions, out reportRepetitions);
