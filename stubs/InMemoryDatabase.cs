@@ -88,10 +88,10 @@ namespace Stubs
         private long? UpdateInspectionArchive(DataRow parameters)
         {
             var id = (long)parameters["Inspection_ID"];
-            var reports = Views.Tables["vw_reports"].Select("REPORT_ID = " + id);
-            if (reports.Length == 0)
+            var report = FindRow("vw_reports", "REPORT_ID", id);
+            if (report == null)
                 return null;
-            reports[0]["isArchived"] = true;
+            report["isArchived"] = true;
             return id;
         }
 
@@ -130,8 +130,16 @@ namespace Stubs
 
         private DataRow FindTask(DataRow parameters)
         {
-            var tasks = Views.Tables["vw_tasks"].Select("Task_ID = " + (long)parameters["Task_ID"]);
-            return tasks.Length == 0 ? null : tasks[0];
+            return FindRow("vw_tasks", "Task_ID", (long)parameters["Task_ID"]);
+        }
+
+        /// <summary>
+        /// The row of the view whose id column holds id, or null.
+        /// </summary>
+        private DataRow FindRow(string view, string idColumn, long id)
+        {
+            var rows = Views.Tables[view].Select(idColumn + " = " + id);
+            return rows.Length == 0 ? null : rows[0];
         }
 
         private static void CopyTask(DataRow parameters, DataRow task)

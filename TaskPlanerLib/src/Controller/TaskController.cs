@@ -132,15 +132,16 @@ namespace TaskPlanerLib.Controller
             if (!withTaskData)
             {
                 table.Rows.Add(task.TaskID);
-                return new DataSet("ParameterList") { Tables = { table } };
             }
-
-            table.Columns.Add(generator.CreateColumn(new SqlParameter("ObjectReference_ID", SqlDbType.BigInt)));
-            table.Columns.Add(generator.CreateColumn(new SqlParameter("Description", SqlDbType.NVarChar)));
-            table.Columns.Add(generator.CreateColumn(new SqlParameter("Responsible", SqlDbType.NVarChar)));
-            table.Columns.Add(generator.CreateColumn(new SqlParameter("TargetDate", SqlDbType.DateTime)));
-            table.Columns.Add(generator.CreateColumn(new SqlParameter("IsDone", SqlDbType.Bit)));
-            table.Rows.Add(task.TaskID, task.ObjectReferenceID, task.Description, task.Responsible, task.TargetDate, task.IsDone);
+            else
+            {
+                table.Columns.Add(generator.CreateColumn(new SqlParameter("ObjectReference_ID", SqlDbType.BigInt)));
+                table.Columns.Add(generator.CreateColumn(new SqlParameter("Description", SqlDbType.NVarChar)));
+                table.Columns.Add(generator.CreateColumn(new SqlParameter("Responsible", SqlDbType.NVarChar)));
+                table.Columns.Add(generator.CreateColumn(new SqlParameter("TargetDate", SqlDbType.DateTime)));
+                table.Columns.Add(generator.CreateColumn(new SqlParameter("IsDone", SqlDbType.Bit)));
+                table.Rows.Add(task.TaskID, task.ObjectReferenceID, task.Description, task.Responsible, task.TargetDate, task.IsDone);
+            }
             return new DataSet("ParameterList") { Tables = { table } };
         }
     }
