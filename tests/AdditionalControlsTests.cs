@@ -112,7 +112,7 @@ namespace Tests
                 Assert.Equal(new[] { "x", "y" }, Shown(panel));
 
                 source.SetDatasource(new object[0]);
-                Assert.Equal(new[] { "x", "y" }, Shown(panel));
+                Assert.Empty(panel.Controls);
             }
         }
     }

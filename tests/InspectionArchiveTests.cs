@@ -65,8 +65,10 @@ namespace Tests
         public void AFailedArchiveCallStaysQueuedForTheNextCommit()
         {
             _controller.SetIsArchived(new Inspection { InspectionId = 104 });
+            _controller.SetIsArchived(new Inspection { InspectionId = 103 });
 
             Assert.False(_controller.Commit());
+            Assert.True(IsArchived(103));
 
             var reports = _database.Views.Tables["vw_reports"];
             reports.Rows.Add(104L, 1, "SIRE", 9123456L, "Nordic Star", 3, "SIRE VIQ 7");

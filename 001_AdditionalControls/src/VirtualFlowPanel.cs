@@ -58,10 +58,10 @@ namespace AdditionalControls
             if (_virtualDatasource == null)
                 return;
 
-            // Two items per call; with nothing left the method returns before clearing, so an
-            // empty new source leaves the old controls in place.
+            // Two items per call; with nothing left only a reload for a new source goes on, to
+            // clear the old controls.
             var availableItems = _virtualDatasource.GetItems(2);
-            if (!availableItems.Any())
+            if (!availableItems.Any() && !clearExistingItems)
                 return;
 
             // Layout is suspended so clearing and adding many controls triggers a single relayout.

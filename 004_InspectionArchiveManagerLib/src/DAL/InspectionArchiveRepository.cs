@@ -97,8 +97,7 @@ namespace InspectionArchiveManagerLib.DAL
         {
             bool success;
 
-            // success only holds the outcome of the last procedure call, so an earlier failure can
-            // be hidden by a later success.
+            // success is false when any procedure call failed or nothing was queued.
             var listHasArchivable = ExecuteStoredProcedure(out success);
 
             // Only succeeded inspections were marked dirty, so failed ones stay queued for the
@@ -158,21 +157,21 @@ namespace InspectionArchiveManagerLib.DAL
         private bool ExecuteStoredProcedure(out bool success)
         {
             bool listHasArchivable = false;
-            success = false;
+            success = _entitiesToApply.Count > 0;
 
             foreach (var inspection in _entitiesToApply)
             {
                 // Set on any queued item, whether or not its call succeeds.
                 listHasArchivable = true;
                 DataSet storedProc = inspection.ConvertToDataSet();
-                success = _sqlAccess.ExecuteStoredProcedure(ref storedProc);
-                
-                if (success)
+                if (_sqlAccess.ExecuteStoredProcedure(ref storedProc))
                 {
                     // IsDirty marks a successful call so InternalCommit can remove it from the
                     // queue.
                     inspection.IsDirty = true;
                 }
+                else
+                    success = false;
             }
 
             return listHasArchivable;
