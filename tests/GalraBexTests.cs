@@ -195,13 +195,14 @@ namespace Tests
             ReportingExample.AddRow(observations, "REPORT_ID", 5L, "observation_id", 51L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "6.1");
             ReportingExample.AddRow(observations, "REPORT_ID", 6L, "observation_id", 61L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "8.1");
             ReportingExample.AddRow(observations, "REPORT_ID", 6L, "observation_id", 62L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "8.1");
+            ReportingExample.AddRow(observations, "observation_id", 63L, "Report_Type_ID", 1, "template_id", 3, "LRN", "9123456", "Question_no", "8.1");
             Dictionary<string, int> repetitions, reportRepetitions;
 
             new CounterAndRepetitionHelper(new ObjectUtility()).CreateRepetitionCounterDictionary(observations, out repetitions, out reportRepetitions);
 
             Assert.Equal("R1/L9123456/T3/Q4.1", CounterAndRepetitionHelper.CreateIdentifier(observations.Rows[0]));
-            Assert.Equal(new Dictionary<string, int> { { "R1/L9123456/T3/Q4.1", 2 }, { "R1/L9123456/T3/Q5.2", 3 } }, repetitions);
-            Assert.Equal(new Dictionary<string, int> { { "R1/L9123456/T3/Q4.1", 2 }, { "R1/L9123456/T3/Q5.2", 2 } }, reportRepetitions);
+            Assert.Equal(new Dictionary<string, int> { { "R1/L9123456/T3/Q4.1", 2 }, { "R1/L9123456/T3/Q5.2", 3 }, { "R1/L9123456/T3/Q8.1", 3 } }, repetitions);
+            Assert.Equal(new Dictionary<string, int> { { "R1/L9123456/T3/Q4.1", 2 }, { "R1/L9123456/T3/Q5.2", 2 }, { "R1/L9123456/T3/Q8.1", 2 } }, reportRepetitions);
         }
     }
 }

@@ -77,6 +77,15 @@ namespace Tests
         }
 
         [Fact]
+        public void ATemplateIdAboveTheInt16RangeIsReadAsItIs()
+        {
+            _database.Views.Tables["vw_reports"].Rows.Add(105L, 1, "SIRE", 9123456L, "Nordic Star", 40000, "SIRE VIQ 8");
+            var controller = new InspectionArchiveController(_database, _database, 40000, 9123456, 105, "SIRE", 1);
+
+            Assert.Equal(40000, controller.GetAllInspectionsByGroup().Single().TemplateID);
+        }
+
+        [Fact]
         public void OnlyReportTypesWithAnArchiveHaveOne()
         {
             Assert.True(_controller.InspectionReportTypeHasArchive(1));

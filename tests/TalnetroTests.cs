@@ -127,6 +127,8 @@ namespace Tests
 
             Assert.Equal("path/", "path".AddWhenMissing("/"));
             Assert.Equal("FILE.XML", "FILE.XML".AddWhenMissing(".xml"));
+            Assert.Equal("FILE", "FILE.XML".RemoveWord(".xml"));
+            Assert.Equal("", "path".RemoveWord("path"));
 
             var wrapped = "the quick brown fox jumps".AutoTextWrap(12);
             Assert.Equal("the quick" + Environment.NewLine + " brown fox jumps", wrapped);

@@ -129,8 +129,8 @@ namespace GalraBex.Core.Helper
             if (rowBefore == null) return false;
             // Report_ID is unboxed as long, so the column must hold Int64 values; DBNull becomes
             // 0.
-            var reportActual = (long)(_objUtility.DBNullToNullConverter(actualRow["Report_ID"]) ?? 0);
-            var reportBefore= (long)(_objUtility.DBNullToNullConverter(rowBefore["Report_ID"]) ?? 0);
+            var reportActual = (long)(_objUtility.DBNullToNullConverter(actualRow["Report_ID"]) ?? 0L);
+            var reportBefore= (long)(_objUtility.DBNullToNullConverter(rowBefore["Report_ID"]) ?? 0L);
             return reportBefore == reportActual;
             
         }

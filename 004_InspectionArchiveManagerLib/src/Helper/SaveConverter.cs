@@ -31,8 +31,7 @@ namespace InspectionArchiveManagerLib.Helper
         }
 
         /// <summary>
-        /// Returns -1 for null or for any value that cannot convert. Conversion goes through Int16,
-        /// so a value above 32767, such as 40000, also yields -1.
+        /// Returns -1 for null or for any value that cannot convert to an int.
         /// </summary>
         public static int ConvertObjectToInt(object o)
         {
@@ -42,7 +41,7 @@ namespace InspectionArchiveManagerLib.Helper
             {
                 try
                 {
-                    result = Convert.ToInt16(o);
+                    result = Convert.ToInt32(o);
                 }
                 catch (Exception)
                 {

@@ -24,7 +24,11 @@ namespace Talnetro.Core.CommandLine
                                 }
                         };
             process.Start();
-            process.WaitForExit(15 * 60 * 1000);
+            if (!process.WaitForExit(15 * 60 * 1000))
+            {
+                process.Kill();
+                process.WaitForExit();
+            }
             var exitCode = process.ExitCode;
             process.Close();
             return exitCode;

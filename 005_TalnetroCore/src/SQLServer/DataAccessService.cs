@@ -38,7 +38,15 @@ namespace Talnetro.Core.SQLServer
             {
                 cmd.Parameters.AddRange(parameters);
             }
-            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            try
+            {
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                conn.Dispose();
+                throw;
+            }
         }
 
         public int ExecuteNoneQuery(
@@ -46,25 +54,27 @@ namespace Talnetro.Core.SQLServer
             SqlParameter[] parameters
             )
         {
-            var conn = new SqlConnection(_sqlServerInfo.Login);
-            conn.Open();
-
-            var sqlCommand = new SqlCommand
-                                 {
-                                     CommandTimeout = 360,
-                                     CommandType = CommandType.StoredProcedure,
-                                     Connection = conn,
-                                     CommandText = sql
-                                 };
-
-            if (parameters != null)
+            using (var conn = new SqlConnection(_sqlServerInfo.Login))
             {
-                sqlCommand.Parameters.AddRange(parameters);
-            }
+                conn.Open();
 
-            var result = sqlCommand.ExecuteNonQuery();
-            conn.Close();
-            return result;
+                var sqlCommand = new SqlCommand
+                                     {
+                                         CommandTimeout = 360,
+                                         CommandType = CommandType.StoredProcedure,
+                                         Connection = conn,
+                                         CommandText = sql
+                                     };
+
+                if (parameters != null)
+                {
+                    sqlCommand.Parameters.AddRange(parameters);
+                }
+
+                var result = sqlCommand.ExecuteNonQuery();
+                conn.Close();
+                return result;
+            }
         }
     }
 }

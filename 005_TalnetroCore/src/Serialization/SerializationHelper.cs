@@ -76,12 +76,14 @@ namespace Talnetro.Core.Serialization
         {
             if (value == null)
                 return;
-            var stream = File.Create(filename);
-            var serializer = new DataContractSerializer(typeof(T));
-            var writer = XmlDictionaryWriter.CreateBinaryWriter(stream);
-            serializer.WriteObject(writer, value);
-            writer.Close();
-            stream.Close();
+            using (var stream = File.Create(filename))
+            {
+                var serializer = new DataContractSerializer(typeof(T));
+                var writer = XmlDictionaryWriter.CreateBinaryWriter(stream);
+                serializer.WriteObject(writer, value);
+                writer.Close();
+                stream.Close();
+            }
         }
 
         /// <summary>
@@ -92,13 +94,15 @@ namespace Talnetro.Core.Serialization
         {
             if (value == null)
                 return null;
-            var fs = File.OpenRead(fileName);
-            var serializer = new DataContractSerializer(typeof(T));
-            var reader = XmlDictionaryReader.CreateBinaryReader(fs, XmlDictionaryReaderQuotas.Max);
-            var result = (T)serializer.ReadObject(reader);
-            reader.Close();
-            fs.Close();
-            return result;
+            using (var fs = File.OpenRead(fileName))
+            {
+                var serializer = new DataContractSerializer(typeof(T));
+                var reader = XmlDictionaryReader.CreateBinaryReader(fs, XmlDictionaryReaderQuotas.Max);
+                var result = (T)serializer.ReadObject(reader);
+                reader.Close();
+                fs.Close();
+                return result;
+            }
         }
     }
 }

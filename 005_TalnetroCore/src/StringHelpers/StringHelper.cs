@@ -98,7 +98,7 @@ namespace Talnetro.Core.StringHelpers
             if (string.IsNullOrWhiteSpace(currentString)) return currentString;
             if (currentString.ToLower().EndsWith(stringToRemove.ToLower()))
             {
-                return currentString.Substring(0, currentString.Length - 1 - stringToRemove.Length);
+                return currentString.Substring(0, currentString.Length - stringToRemove.Length);
             }
             return currentString;
         }

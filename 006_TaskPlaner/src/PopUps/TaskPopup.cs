@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using TaskPlaner.Enums;
 using TaskPlaner.UserControls;
@@ -48,6 +49,7 @@ namespace TaskPlaner.PopUps
                 if (sender.GetType() == controlWithinPanel.GetType() && controlWithinPanel == (TaskInfoUserControl) sender)
                 {
                     TaskContainer_FlowPanel.Controls.Remove(controlWithinPanel);
+                    controlWithinPanel.Dispose();
                     return;
                 }
             }
@@ -127,7 +129,9 @@ namespace TaskPlaner.PopUps
         {
             // Cleared first, so a refresh after an error rebuilds the list instead of adding
             // duplicates.
+            var oldControls = TaskContainer_FlowPanel.Controls.Cast<Control>().ToList();
             TaskContainer_FlowPanel.Controls.Clear();
+            oldControls.ForEach(control => control.Dispose());
             foreach (ITask task in _taskController.GetAllTasksByObservationID(_selectedObservationID))
             {
                 // Each loaded task is stamped with this observation so later saves keep the link.
