@@ -137,7 +137,7 @@ namespace GalraBex.Core
         /// </summary>
         public void CreateObservationEmptyEntries(DataTable allInspectionsDataTable, ref DataTable reportingAllDeficiencyTable, Dictionary<string, IColumnOperation> columnOperations)
         {
-            Dictionary<long, bool> reportIdDirectory = new Dictionary<long, bool>();
+            Dictionary<long, bool> reportIdDictionary = new Dictionary<long, bool>();
             var dataRowsToRemove = new List<DataRow>();
 
             foreach (DataRow actualReportingAllDeficiencyRow in reportingAllDeficiencyTable.Rows)
@@ -146,9 +146,9 @@ namespace GalraBex.Core
                 if (importIdString.EndsWith("-0") == false)
                 {
                     var actualReportId = (long)actualReportingAllDeficiencyRow["REPORT_ID"];
-                    if (reportIdDirectory.ContainsKey(actualReportId) == false)
+                    if (reportIdDictionary.ContainsKey(actualReportId) == false)
                     {
-                        reportIdDirectory[actualReportId] = true;
+                        reportIdDictionary[actualReportId] = true;
                     }                
                 }
                 else
@@ -165,7 +165,7 @@ namespace GalraBex.Core
             foreach (DataRow actualInspectionsRow in allInspectionsDataTable.Rows)
             {
                 // The cast needs REPORT_ID as a long; a DBNull value there throws.
-                if (reportIdDirectory.ContainsKey((long)actualInspectionsRow["REPORT_ID"]) == false)
+                if (reportIdDictionary.ContainsKey((long)actualInspectionsRow["REPORT_ID"]) == false)
                 {
                     var newDataRowForReportingAllDeficiencyTable = reportingAllDeficiencyTable.NewRow();
                     foreach (DataColumn reportingAllDeficiencyColumn in reportingAllDeficiencyTable.Columns)

@@ -15,16 +15,14 @@ namespace GalraBex.Core
         /// </summary>
         public static DataTable CreateQuestionRepetitionSchemaDataTable()
         {
-            // The first column is named Report_Type_ID although its variable is called counterDef;
-            // go by the column name.
             var returnTable = new DataTable("vw_Question_Repetitions");
 
-            var counterDef = new DataColumn("Report_Type_ID", typeof(int));
+            var reportTypeIdDef = new DataColumn("Report_Type_ID", typeof(int));
             var lrnDef = new DataColumn("LRN", typeof(string));
             var templateDef = new DataColumn("template_id", typeof(int));
             var questionNoDef = new DataColumn("Question_No", typeof(string));
 
-            returnTable.Columns.Add(counterDef);
+            returnTable.Columns.Add(reportTypeIdDef);
             returnTable.Columns.Add(lrnDef);
             returnTable.Columns.Add(templateDef);
             returnTable.Columns.Add(questionNoDef);

@@ -33,7 +33,7 @@ namespace GalraBex.Core.ColumnOperations
             // Single quotes in the first key are replaced with backticks so the filter expression
             // stays valid; stored values containing a real quote will then not match. key2 is
             // inserted as unquoted text, so it must be numeric.
-            var expression = "" + _sourceColumn + "='" + key.Replace("'","`") + "' AND "+_secondSourceColumn+"=" +key2;
+            var expression = _sourceColumn + "='" + key.Replace("'","`") + "' AND "+_secondSourceColumn+"=" +key2;
             var rows = _internalTable.Select(expression);
             if (rows.Length < 1)
                 return DBNull.Value;
@@ -61,8 +61,7 @@ namespace GalraBex.Core.ColumnOperations
 
 
             // Example: 2015, 3, 7 give 20150307, a double that sorts in date order.
-            var returnInt = y*10000 + m*100 + d;
-            return returnInt;
+            return y*10000 + m*100 + d;
         }
     }
 }

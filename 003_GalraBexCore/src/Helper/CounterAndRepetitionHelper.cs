@@ -86,21 +86,21 @@ namespace GalraBex.Core.Helper
             if (rowBefore["Question_No"] == System.DBNull.Value) return false;
             var reportTypeRowBefore = (int)(_objUtility.DBNullToNullConverter(rowBefore["Report_Type_ID"]) ?? 0); 
             var reportTypeActual = (int)(_objUtility.DBNullToNullConverter(actualRow["Report_Type_ID"]) ?? 0);
-            var lnrRowBefore = (string)(_objUtility.DBNullToNullConverter(rowBefore["LRN"]) ?? "");
-            var lnrActual = (string)(_objUtility.DBNullToNullConverter(actualRow["LRN"]) ?? "");
+            var lrnRowBefore = (string)(_objUtility.DBNullToNullConverter(rowBefore["LRN"]) ?? "");
+            var lrnActual = (string)(_objUtility.DBNullToNullConverter(actualRow["LRN"]) ?? "");
             var templateIdBefore = (int)(_objUtility.DBNullToNullConverter(rowBefore["template_id"]) ?? 0);
             var templateIdActual = (int)(_objUtility.DBNullToNullConverter(actualRow["template_id"]) ?? 0);
             var questionNoBefore = (string)(_objUtility.DBNullToNullConverter(rowBefore["Question_No"]) ?? "");
             var questionNoActual = (string)(_objUtility.DBNullToNullConverter(actualRow["Question_No"]) ?? "");
 
-            var isSameReport = reportTypeRowBefore == reportTypeActual;
+            var isSameReportType = reportTypeRowBefore == reportTypeActual;
             // LRN and question number are compared after trimming, which matches how
             // CreateIdentifier trims them, so both dictionary keys and run detection treat "A "
             // and "A" as equal.
-            var isSameLrn = lnrRowBefore.Trim() == lnrActual.Trim();
+            var isSameLrn = lrnRowBefore.Trim() == lrnActual.Trim();
             var isSameTemplate = templateIdBefore == templateIdActual;
             var isSameQuestion = questionNoBefore.Trim() == questionNoActual.Trim();
-            return isSameReport && isSameLrn && isSameTemplate && isSameQuestion;
+            return isSameReportType && isSameLrn && isSameTemplate && isSameQuestion;
         }
 
         /// <summary>
@@ -111,13 +111,13 @@ namespace GalraBex.Core.Helper
         public static string CreateIdentifier(System.Data.DataRow actualRow)
         {
             var reportTypeActual = (int)(_objUtility.DBNullToNullConverter(actualRow["Report_Type_ID"]) ?? 0);
-            var lnrActual = ((string)(_objUtility.DBNullToNullConverter(actualRow["LRN"]) ?? "")).Trim();
+            var lrnActual = ((string)(_objUtility.DBNullToNullConverter(actualRow["LRN"]) ?? "")).Trim();
             var templateIdActual = (int)(_objUtility.DBNullToNullConverter(actualRow["template_id"]) ?? 0);
             var questionNoActual = ((string)(_objUtility.DBNullToNullConverter(actualRow["Question_No"]) ?? "")).Trim();
             var identifier = "R" + reportTypeActual.ToString(
                 System.Globalization.CultureInfo.InvariantCulture)
                              + "/L" +
-                             lnrActual + "/T" +
+                             lrnActual + "/T" +
                              templateIdActual.ToString(System.Globalization.CultureInfo.InvariantCulture)
                              + "/Q" +
                              questionNoActual;

@@ -37,8 +37,7 @@ namespace GalraBex.Core.ViewCreators
         {
             VwReportingAllDefCreator vwReportingAllDefCreator = new VwReportingAllDefCreator(new ColumnDefinitions.ColumnDefinitions(), new CounterAndRepetitionHelper(new Helper.ObjectUtility()));
 
-            DataTable createOrUpdateDataTable = vwReportingAllDefCreator.CreateReportingAllDef(viewAllObservations, viewReports, vwShips, vwQuestions, vwDirectCauses);
-            return createOrUpdateDataTable;
+            return vwReportingAllDefCreator.CreateReportingAllDef(viewAllObservations, viewReports, vwShips, vwQuestions, vwDirectCauses);
         }
 
         private DataTable UpdateReportingAllDef(DataTable viewAllObservations, DataTable viewReports, DataTable vwShips,
@@ -108,8 +107,7 @@ namespace GalraBex.Core.ViewCreators
 
                         //direct cause ids
                         newRow["direct_causes_ids"] =
-                            GalraBex.Core.ColumnDefinitions.MultiValueHelpers
-                                .ConvertFromIntegerToMultiValueString(causeId, ';', null);
+                            MultiValueHelpers.ConvertFromIntegerToMultiValueString(causeId, ';', null);
 
                         //direct causes
                         var causeOperation = new MultiParameterColumnOperation(vwDirectCauses, "direct_causes_ids");
@@ -172,9 +170,7 @@ namespace GalraBex.Core.ViewCreators
 
             // Detached columns only carry the names; values are written by name into the table's
             // own columns.
-            var columnsWhichNeedToHaveNewRepetitions = new DataColumn[2];
-            columnsWhichNeedToHaveNewRepetitions.SetValue(new DataColumn("qu_repetitions"), 0);
-            columnsWhichNeedToHaveNewRepetitions.SetValue(new DataColumn("qu_repetitions_reports"), 1);
+            var columnsWhichNeedToHaveNewRepetitions = new[] {new DataColumn("qu_repetitions"), new DataColumn("qu_repetitions_reports")};
 
             foreach (DataRow actualReportingAllDeficiencyRow in reportingAllDeficiency.Rows)
             {
