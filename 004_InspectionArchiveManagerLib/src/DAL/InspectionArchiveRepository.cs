@@ -104,7 +104,7 @@ namespace InspectionArchiveManagerLib.DAL
             // next commit.
             _entitiesToApply.RemoveAll(insp => insp.IsDirty);
 
-            UpdateCacheIfNeccessary(doCacheUpdate, listHasArchivable);
+            UpdateCacheIfNecessary(doCacheUpdate, listHasArchivable);
 
             return success;
         }
@@ -120,7 +120,7 @@ namespace InspectionArchiveManagerLib.DAL
 
             if (result != null && result.Tables.Count > 0 && result.Tables[0].Rows.Count > 0)
             {
-                return NewInspectionFromTableRow((result).Tables[0].Rows[0]);
+                return NewInspectionFromTableRow(result.Tables[0].Rows[0]);
             }
             return null;
         }
@@ -142,9 +142,9 @@ namespace InspectionArchiveManagerLib.DAL
 
         #endregion
 
-        #region privat Methods
+        #region private Methods
 
-        private void UpdateCacheIfNeccessary(bool doCacheUpdate, bool listHasArchivable)
+        private void UpdateCacheIfNecessary(bool doCacheUpdate, bool listHasArchivable)
         {
             // The cache is refreshed only when the caller asks for it and at least one inspection
             // was queued.

@@ -44,7 +44,7 @@ namespace InspectionArchiveManagerLib.Model
         /// </summary>
         public DataSet ConvertToDataSet()
         {
-            return new DataSet("ParameterList") { Tables = { ConvertTaskToDataTable() } };
+            return new DataSet("ParameterList") { Tables = { ConvertInspectionToDataTable() } };
         }
 
         #endregion
@@ -53,7 +53,7 @@ namespace InspectionArchiveManagerLib.Model
         /// Each call rebuilds the table from scratch, so the current InspectionId is always the one
         /// sent.
         /// </summary>
-        private DataTable ConvertTaskToDataTable()
+        private DataTable ConvertInspectionToDataTable()
         {
             _table = CreateTable();
             _table = CreateTableColumns(_table);
