@@ -9,7 +9,7 @@ namespace Talnetro.Core.Converters
             if (value == null)
                 return System.DBNull.Value;
 
-            return (string.IsNullOrWhiteSpace(value.ToString())) ? System.DBNull.Value : value;
+            return string.IsNullOrWhiteSpace(value.ToString()) ? System.DBNull.Value : value;
         }
 
         public static int ConvertToInteger(this object objectToConvert, int defaultValue = 0)
@@ -30,10 +30,10 @@ namespace Talnetro.Core.Converters
             if (objectToConvert == null) return defaultValue;
             if (objectToConvert == System.DBNull.Value) return defaultValue;
 
-            double intValue;
-            if (double.TryParse(objectToConvert.ToString(), out intValue))
+            double doubleValue;
+            if (double.TryParse(objectToConvert.ToString(), out doubleValue))
             {
-                return intValue;
+                return doubleValue;
             }
 
             return defaultValue;

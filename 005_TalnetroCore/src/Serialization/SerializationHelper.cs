@@ -35,8 +35,7 @@ namespace Talnetro.Core.Serialization
                                                                   }))
             {
                 serializer.Serialize(writer, value);
-                var serializeXml = stringWriter.ToString();
-                return serializeXml;
+                return stringWriter.ToString();
             }
         }
 
