@@ -44,7 +44,7 @@ namespace AdditionalControls
             var itemsToConvert = availableItems.Take(numberOfItems).ToList();
             MarkAsLoaded(itemsToConvert);
 
-            return new Collection<object>(itemsToConvert.Select(property => property.SourceItem).ToList());
+            return new Collection<object>(itemsToConvert.Select(displayItem => displayItem.SourceItem).ToList());
         }
 
         private static void MarkAsLoaded(IList<DisplayItem> itemsToConvert)

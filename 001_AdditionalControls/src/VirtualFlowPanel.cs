@@ -70,7 +70,7 @@ namespace AdditionalControls
             if(clearExistingItems)
                 Controls.Clear();
 
-            Controls.AddRange(availableItems.Select(displayItem => _functionToConvertBoundedItemToViewItem.Invoke(displayItem)).ToArray());
+            Controls.AddRange(availableItems.Select(item => _functionToConvertBoundedItemToViewItem.Invoke(item)).ToArray());
 
             ResumeLayout();
         }

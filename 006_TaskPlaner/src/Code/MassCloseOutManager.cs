@@ -19,7 +19,7 @@ namespace TaskPlaner.Code
             var taskcontroller = new TaskController(sqlaccess, cache);
             var taskpresent = taskcontroller.ObservationHasOpenTasks(observationId);
             // A null answer is treated the same as no open tasks.
-            if (!(taskpresent == null || (bool) taskpresent == false))
+            if (!(taskpresent == null || taskpresent == false))
                 return DoUserInteraction(taskcontroller, observationId);
             return true;
         }

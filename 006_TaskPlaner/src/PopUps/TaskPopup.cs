@@ -71,9 +71,9 @@ namespace TaskPlaner.PopUps
             if (_isOnlyViewNoFunctionality)
                 return;
 
-            DialogResult userChoiseResult = GetUserChoiseResultForClosing(e);
+            DialogResult userChoiceResult = GetUserChoiceResultForClosing(e);
 
-            switch (userChoiseResult)
+            switch (userChoiceResult)
             {
                 case DialogResult.None:
                     _taskController.Commit();
@@ -96,14 +96,14 @@ namespace TaskPlaner.PopUps
         /// This stays None when no control is writable, so the prompt shows only when edits are
         /// pending.
         /// </summary>
-        private DialogResult GetUserChoiseResultForClosing(CancelEventArgs e)
+        private DialogResult GetUserChoiceResultForClosing(CancelEventArgs e)
         {
-            DialogResult userChoiseResult = DialogResult.None;
+            DialogResult userChoiceResult = DialogResult.None;
             if (AreThereUnsavedChanges())
-                userChoiseResult = MessageBox.Show("You have unsaved tasks. Save all changes?",
+                userChoiceResult = MessageBox.Show("You have unsaved tasks. Save all changes?",
                     @"Unsaved Task Warning", MessageBoxButtons.YesNoCancel,
                     MessageBoxIcon.Exclamation);
-            return userChoiseResult;
+            return userChoiceResult;
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace TaskPlaner.PopUps
 
         #endregion
 
-        #region DisplayExisitingTasks
+        #region DisplayExistingTasks
 
         private void ShowAllTasksForObservation()
         {

@@ -13,7 +13,7 @@ namespace AdditionalControls.Controllers.DatenEingabe.HauptFenster.Oberes_Panel.
     {
         private string[] _observationFilterDatasource;
         private Collection<ReportType> _reportTypeDatasource;
-        private Collection<Person> _repsonsibleDatasource;
+        private Collection<Person> _responsibleDatasource;
 
         public ObservationSearchController()
         {
@@ -78,7 +78,7 @@ namespace AdditionalControls.Controllers.DatenEingabe.HauptFenster.Oberes_Panel.
 
         public void SetResponsiblesDatasource(Collection<Person> allResponsibles)
         {
-            _repsonsibleDatasource = allResponsibles;
+            _responsibleDatasource = allResponsibles;
         }
 
         public void SetReportTypeDatasource(Collection<ReportType> allReportTypes)
@@ -93,7 +93,7 @@ namespace AdditionalControls.Controllers.DatenEingabe.HauptFenster.Oberes_Panel.
 
         public Collection<Person> GetResponsiblesDatasource()
         {
-            return _repsonsibleDatasource;
+            return _responsibleDatasource;
         }
 
         public Collection<ReportType> GetReportTypeDatasource()
